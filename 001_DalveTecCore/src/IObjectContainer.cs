@@ -1,0 +1,6 @@
+namespace DalveTec.Core {
+    public interface IObjectContainer
+    {
+        T Resolve<T>(string name = "");
+    }
+}

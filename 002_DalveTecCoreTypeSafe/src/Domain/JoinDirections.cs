@@ -1,0 +1,4 @@
+namespace DalveTec.Core.TypeSafe.Domain
+{
+    public enum JoinDirections { Left, Right }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Linq.Expressions;
+using DalveTec.Core.Extensions;
+using DalveTec.Core.TypeSafe.Domain;
+
+namespace DalveTec.Core.TypeSafe.Expressions
+{
+    class BinaryWhereExpression : IExpression
+    {
+        public Type Type
+        {
+            get { return typeof(BinaryExpression); }
+        }
+
+        public void Handle(List<IQueryString> sb, Expression expression)
+        {
+            var binaryExpression = expression as BinaryExpression;
+
+            var leftHandSide = binaryExpression.Left;
+            DecisionMaker.Instance.NodeTypeHandle(sb, leftHandSide);
+            var ue = leftHandSide as UnaryExpression;
+            if (leftHandSide.NodeType == ExpressionType.Not && 
+                ue != null && ue.Operand != null && ue.Operand.NodeType == ExpressionType.MemberAccess) 
+                DecisionMaker.Instance.NodeTypeHandle(sb, ue.Operand);
+            if (sb.Any(p => p.Type == QueryStringTypes.RemoveMe) &&
+                (binaryExpression.NodeType == ExpressionType.Equal || binaryExpression.NodeType == ExpressionType.NotEqual)) {
+                    sb.RemoveAll(p => p.Type == QueryStringTypes.RemoveMe);
+            }
+
+            var strCompare = binaryExpression.NodeType.ToSqlOperator();
+            sb.Add(new MyQueryString { Text = strCompare });
+
+            var rightHandSide = binaryExpression.Right;
+            DecisionMaker.Instance.NodeTypeHandle(sb, rightHandSide);
+            var ue2 = rightHandSide as UnaryExpression;
+            if (rightHandSide.NodeType == ExpressionType.Not 
+                && ue2 != null && ue2.Operand != null && ue2.Operand.NodeType == ExpressionType.MemberAccess) 
+                DecisionMaker.Instance.NodeTypeHandle(sb, ue2.Operand);
+        }
+    }
+}
