@@ -199,6 +199,14 @@ namespace DalveTec.Core.Extensions
             }
         }
 
+        /// <summary>
+        /// Determines whether a Type is an enum, or System.Enum itself
+        /// </summary>
+        public static bool IsEnumOrIsBaseEnum(this Type type)
+        {
+            return type.IsEnum || type == typeof(Enum);
+        }
+
         public static Boolean IsNumeric(this object Expression)
         {
             double retNum;

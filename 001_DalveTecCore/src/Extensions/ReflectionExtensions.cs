@@ -119,7 +119,7 @@ namespace DalveTec.Core.Extensions
 			if (systemType == typeof(string) || systemType == typeof(int) || systemType == typeof(long) ||
 				systemType == typeof(short) || systemType == typeof(float) || systemType == typeof(decimal)
 				|| systemType == typeof(DateTime) || systemType == typeof(bool) || systemType == typeof(Guid)
-				|| systemType == typeof(System.Enum) || ObjectExtensions.IsEnumOrIsBaseEnum(systemType))
+				|| systemType == typeof(System.Enum) || ObjectExtension.IsEnumOrIsBaseEnum(systemType))
 				return true;
 			else
 				return false;

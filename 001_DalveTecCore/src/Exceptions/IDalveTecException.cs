@@ -1,0 +1,9 @@
+namespace DalveTec.Core.Exceptions
+{
+    /// <summary>
+    /// Marks the exceptions of the DalveTec libraries.
+    /// </summary>
+    public interface IDalveTecException
+    {
+    }
+}
