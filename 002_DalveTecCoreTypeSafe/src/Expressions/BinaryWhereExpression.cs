@@ -19,14 +19,16 @@ namespace DalveTec.Core.TypeSafe.Expressions
             var binaryExpression = expression as BinaryExpression;
 
             var leftHandSide = binaryExpression.Left;
+            var leftHandSideStart = sb.Count;
             DecisionMaker.Instance.NodeTypeHandle(sb, leftHandSide);
             var ue = leftHandSide as UnaryExpression;
             if (leftHandSide.NodeType == ExpressionType.Not && 
-                ue != null && ue.Operand != null && ue.Operand.NodeType == ExpressionType.MemberAccess) 
+                ue != null && ue.Operand != null && (ue.Operand.NodeType == ExpressionType.MemberAccess || ue.Operand.NodeType == ExpressionType.Call)) 
                 DecisionMaker.Instance.NodeTypeHandle(sb, ue.Operand);
-            if (sb.Any(p => p.Type == QueryStringTypes.RemoveMe) &&
+            var removeMe = sb.Skip(leftHandSideStart).Where(p => p.Type == QueryStringTypes.RemoveMe).ToList();
+            if (removeMe.Any() &&
                 (binaryExpression.NodeType == ExpressionType.Equal || binaryExpression.NodeType == ExpressionType.NotEqual)) {
-                    sb.RemoveAll(p => p.Type == QueryStringTypes.RemoveMe);
+                    sb.RemoveAll(removeMe.Contains);
             }
 
             var strCompare = binaryExpression.NodeType.ToSqlOperator();
@@ -36,7 +38,7 @@ namespace DalveTec.Core.TypeSafe.Expressions
             DecisionMaker.Instance.NodeTypeHandle(sb, rightHandSide);
             var ue2 = rightHandSide as UnaryExpression;
             if (rightHandSide.NodeType == ExpressionType.Not 
-                && ue2 != null && ue2.Operand != null && ue2.Operand.NodeType == ExpressionType.MemberAccess) 
+                && ue2 != null && ue2.Operand != null && (ue2.Operand.NodeType == ExpressionType.MemberAccess || ue2.Operand.NodeType == ExpressionType.Call)) 
                 DecisionMaker.Instance.NodeTypeHandle(sb, ue2.Operand);
         }
     }

@@ -21,7 +21,7 @@ namespace DalveTec.Core.TypeSafe.Nodes
             { 
                 sb.Add(new MyQueryString { Text = " (CONVERT(VARCHAR(10)," });
                 DecisionMaker.Instance.NodeTypeHandle(sb, methodCalExpression.Arguments[0]);  // x.Trans_Date
-                sb.Add(new MyQueryString { Text = " ,110)" });
+                sb.Add(new MyQueryString { Text = " ,110))" });
             }
             else if (methodCalExpression.Method.Name == "IsNullOrEmpty")
             {
