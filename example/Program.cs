@@ -33,7 +33,7 @@ namespace DalveTec.Example
 
             try
             {
-                "".NotNullOrEmpty("customerName");
+                "".NotNullOrEmpty("A customer name is required");
             }
             catch (ArgumentNullException e)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
@@ -161,6 +162,26 @@ namespace DalveTec.Tests
             Assert.Equal(-1, ((object)null).TryConvertTo(-1));
             Assert.Equal("d", "".TryConvertTo("d"));
             Assert.Equal(Colors.Green, ((object)"Red").TryConvertTo(Colors.Green));
+            Assert.Null("nope".TryConvertTo<DateTime?>(null));
+            Assert.Null("2020-01-02".TryConvertTo<DateTimeOffset?>(null));
+        }
+
+        [Fact]
+        public void ConversionReadsADottedFractionInACommaCulture()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                Assert.Equal(1.5m, "1.5".TryConvertTo(0m));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]

@@ -35,9 +35,10 @@ namespace DalveTec.Core.Extensions
                     msg = "A object instance can't be null";
                 }
                 // Activator passes msg as the only constructor argument, so T must have a public
-                // constructor taking one string. The exception is created even when a handle will
-                // be used instead of throwing.
-                T e = (T)Activator.CreateInstance(typeof(T), msg);
+                // constructor taking one string; ArgumentNullException, whose one string is the
+                // parameter name, gets msg as its message. The exception is created even when a
+                // handle will be used instead of throwing.
+                T e = (T)Activator.CreateInstance(typeof(T), typeof(T) == typeof(ArgumentNullException) ? new object[] { null, msg } : new object[] { msg });
 
                 // When a handle is given, nothing is thrown: the handle gets the null object and
                 // control then returns to the caller.
@@ -248,12 +249,12 @@ namespace DalveTec.Core.Extensions
 
                 if ((tTypeName == "Decimal") || ((tTypeName == nullable) && fullName.Contains("System.Decimal")))
                 {
-                    // The IsNumeric gate parses with the invariant culture and any number style,
-                    // but Convert.ToDecimal uses the current culture, so a value that passes the
-                    // gate can still throw and end in the catch below.
+                    // The value is written and read with the invariant culture, like the IsNumeric
+                    // gate, but Convert.ToDecimal takes fewer number styles than the gate, so a
+                    // value that passes it, such as "1e3", can still throw and end in the catch below.
                     if (IsNumeric(Expression))
                     {
-                        returnObj = Convert.ToDecimal(Expression.ToString());
+                        returnObj = Convert.ToDecimal(Convert.ToString(Expression, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                     }
                 }
 
@@ -261,7 +262,7 @@ namespace DalveTec.Core.Extensions
                 {
                     if (IsNumeric(Expression))
                     {
-                        returnObj = Convert.ToDouble(Expression.ToString());
+                        returnObj = Convert.ToDouble(Convert.ToString(Expression, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                     }
                 }
 
@@ -321,7 +322,7 @@ namespace DalveTec.Core.Extensions
                 {
                     if (IsNumeric(Expression))
                     {
-                        returnObj = Convert.ToSingle(Expression.ToString());
+                        returnObj = Convert.ToSingle(Convert.ToString(Expression, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                     }
                 }
 
@@ -329,27 +330,25 @@ namespace DalveTec.Core.Extensions
                 else if ((tTypeName == "Byte") || ((tTypeName == nullable) && fullName.Contains("System.Byte")))
                 {
                     byte temp;
-                    // The TryParse result is not checked, so unparsable input yields 0 here rather
-                    // than defaultValue; the DateTime and Boolean branches likewise yield
-                    // DateTime.MinValue and false.
-                    byte.TryParse(Expression.ToString(), out temp);
-                    returnObj = temp;
+                    // Unparsable input keeps defaultValue, here and in the DateTime and Boolean branches.
+                    if (byte.TryParse(Expression.ToString(), out temp))
+                        returnObj = temp;
                 }
 
-                else if ((tTypeName == "DateTime") || ((tTypeName == nullable) && fullName.Contains("System.DateTime")))
+                else if ((tTypeName == "DateTime") || ((tTypeName == nullable) && fullName.Contains("System.DateTime,")))
                 {
                     DateTime temp;
-                    DateTime.TryParse(Expression.ToString(), out temp);
-                    returnObj = temp;
+                    if (DateTime.TryParse(Expression.ToString(), out temp))
+                        returnObj = temp;
                 }
 
                 else if ((tTypeName == "Boolean") || ((tTypeName == nullable) && fullName.Contains("System.Boolean")))
                 {
                     Boolean temp;
                     // Boolean.TryParse accepts only "true" or "false" in any letter case, so "1"
-                    // or "yes" become false.
-                    Boolean.TryParse(Expression.ToString(), out temp);
-                    returnObj = temp;
+                    // or "yes" keep defaultValue.
+                    if (Boolean.TryParse(Expression.ToString(), out temp))
+                        returnObj = temp;
                 }
 
                 else if ((tTypeName == "String") || ((tTypeName == nullable) && fullName.Contains("System.String")))
