@@ -44,6 +44,14 @@ namespace DalveTec.Tests
             AssertSql("SELECT * FROM Customer t0 WHERE t0.IsActive = 1 AND t0.Name = @p0",
                 Customers().Where(x => x.IsActive && x.Name == "Ann"), "Ann");
             AssertSql("SELECT * FROM Customer t0 WHERE t0.IsActive = @p0", Customers().Where(x => x.IsActive == false), false);
+            var other = new Customer { Id = 5, Age = 40 };
+            string nothing = null;
+            var active = true;
+            AssertSql("SELECT * FROM Customer t0 WHERE (t0.Age = @p0 AND t0.Name = NULL) AND t0.IsActive = @p1",
+                Customers().Where(x => x.Age == other.Age && x.Name == nothing && x.IsActive == active), 40, true);
+            AssertSql("SELECT * FROM Customer t0 WHERE t0.Name <> @p0", Customers().Where(x => x.Name != string.Empty), "");
+            AssertSql("SELECT * FROM Customer t0 WHERE CASE WHEN t0.IsActive = 1 THEN t0.Name ELSE @p0 END = @p1",
+                Customers().Where(x => (x.IsActive ? x.Name : "gone") == "Ann"), "gone", "Ann");
         }
 
         [Fact]
@@ -59,6 +67,12 @@ namespace DalveTec.Tests
                 Customers().Where(x => !x.IsActive || !x.ParentId.HasValue));
             AssertSql("SELECT * FROM Customer t0 WHERE t0.ParentId IS NOT NULL", Customers().Where(x => x.ParentId.HasValue));
             AssertSql("SELECT * FROM Customer t0 WHERE t0.IsActive = 0", Customers().Where(x => !x.IsActive));
+            var set = new HashSet<int> { 4 };
+            var array = new[] { 5, 6 };
+            AssertSql("SELECT * FROM Customer t0 WHERE t0.Id IN (@p0) OR t0.Id NOT IN (@p1,@p2)",
+                Customers().Where(x => set.Contains(x.Id) || !array.Contains(x.Id)), 4, 5, 6);
+            var none = new List<int>();
+            AssertSql("SELECT * FROM Customer t0 WHERE t0.Id NOT IN (SELECT NULL WHERE 1 = 0)", Customers().Where(x => !none.Contains(x.Id)));
         }
 
         [Fact]

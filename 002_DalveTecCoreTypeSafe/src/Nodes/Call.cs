@@ -61,7 +61,7 @@ namespace DalveTec.Core.TypeSafe.Nodes
                 DecisionMaker.Instance.NodeTypeHandle(sb, methodCalExpression.Object);
 
             }
-            else if (methodCalExpression.Method.Name == "AsEnumerable")
+            else if (methodCalExpression.Method.Name == "AsEnumerable" || methodCalExpression.Method.Name == "op_Implicit")
             {
                 foreach (var argument in methodCalExpression.Arguments)
                 {

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Linq.Expressions;
+using DalveTec.Core.TypeSafe.Domain;
 
 namespace DalveTec.Core.TypeSafe.Nodes
 {
@@ -14,7 +16,16 @@ namespace DalveTec.Core.TypeSafe.Nodes
         public void Handle(List<IQueryString> sb, Expression expression)
         {
             dynamic testExpression = ((dynamic)expression).Test;
+            sb.Add(new MyQueryString { Text = "CASE WHEN " });
+            var testStart = sb.Count;
             DecisionMaker.Instance.NodeTypeHandle(sb, testExpression);
+            // The test is a condition of its own, so a bool member keeps its " = 1".
+            sb.Skip(testStart).Where(p => p.Type == QueryStringTypes.RemoveMe).ToList().ForEach(p => p.Type = QueryStringTypes.Text);
+            sb.Add(new MyQueryString { Text = " THEN " });
+            DecisionMaker.Instance.NodeTypeHandle(sb, ((dynamic)expression).IfTrue);
+            sb.Add(new MyQueryString { Text = " ELSE " });
+            DecisionMaker.Instance.NodeTypeHandle(sb, ((dynamic)expression).IfFalse);
+            sb.Add(new MyQueryString { Text = " END" });
         }
     }
 }

@@ -20,10 +20,16 @@ namespace DalveTec.Core.TypeSafe.Nodes
         public void Handle(List<IQueryString> sb, Expression expression)
         {
             var memberExpression = expression as MemberExpression;
-            DecisionMaker.Instance.NodeTypeHandle(sb, memberExpression.Expression);
+            // A member chain that starts at a constant (a captured variable) or at a static member
+            // is a value, read whole below.
+            var root = memberExpression.Expression;
+            while (root is MemberExpression) root = ((MemberExpression)root).Expression;
+            var isValue = root == null || root is ConstantExpression;
+            if (!isValue)
+                DecisionMaker.Instance.NodeTypeHandle(sb, memberExpression.Expression);
 
             //  Convert은 To_Int32 method call 경우 발생
-            if (memberExpression.Expression.NodeType == ExpressionType.Parameter)
+            if (memberExpression.Expression?.NodeType == ExpressionType.Parameter)
             {
                 var nodeText = memberExpression.Member.Name;
                 var tableName = memberExpression.Expression.Type.Name;
@@ -34,7 +40,7 @@ namespace DalveTec.Core.TypeSafe.Nodes
                 });
 
             }
-            if (memberExpression.Expression.NodeType == ExpressionType.Convert) {
+            if (memberExpression.Expression?.NodeType == ExpressionType.Convert) {
                 var nodeText = memberExpression.Member.Name;
                 var tableName = ((UnaryExpression)(memberExpression.Expression)).Operand.Type.Name;
                 sb.Add(new MyQueryString {
@@ -55,7 +61,7 @@ namespace DalveTec.Core.TypeSafe.Nodes
                 }
                 sb.Add(new MyQueryString { Text = strCompare });
             }
-            else if (memberExpression.Type == typeof(Boolean))
+            else if (!isValue && memberExpression.Type == typeof(Boolean))
             {
                 var strCompare = " = 1";
                 if (sb.Any(p => p.Text == "@NOT@"))
@@ -67,13 +73,13 @@ namespace DalveTec.Core.TypeSafe.Nodes
                 sb.Add(new MyQueryString { Text = strCompare, Type = QueryStringTypes.RemoveMe });
             }
 
-            var constantExpression = memberExpression.Expression as ConstantExpression;
-            if (constantExpression != null)
+            if (isValue)
             {
                 var evaluatedValue = Expression.Lambda(memberExpression).Compile().DynamicInvoke();
-                var type = evaluatedValue.GetType();
+                var type = evaluatedValue == null ? typeof(object) : evaluatedValue.GetType();
                 if ((type.ReflectedType != null && type.ReflectedType.Name == "Enumerable") ||
-                    type.Name == "List`1" || type.Name == "WhereSelectListIterator`2")
+                    type.Name == "List`1" || type.Name == "WhereSelectListIterator`2" ||
+                    (evaluatedValue is IEnumerable && !(evaluatedValue is string)))
                 {
                     var collection = (IEnumerable)evaluatedValue;
                     var strValue = "";
@@ -82,10 +88,13 @@ namespace DalveTec.Core.TypeSafe.Nodes
                         var constantValue = DecisionMaker.Instance.rightHandsideValueCorrelation(item);
                         strValue += String.Format("{0},", constantValue);
                     }
-                    strValue = strValue.Remove(strValue.Length - 1);
+                    // An empty list gives an empty subquery: IN matches no row and NOT IN every row.
+                    strValue = strValue.Length == 0
+                        ? (DecisionMaker.Instance.DatabaseType == DatabaseTypes.Oracle ? "SELECT NULL FROM DUAL WHERE 1 = 0" : "SELECT NULL WHERE 1 = 0")
+                        : strValue.Remove(strValue.Length - 1);
                     sb.Add(new MyQueryString { Text = String.Format(" ({0})", strValue), Type = QueryStringTypes.Value });
                 }
-                else if(type.IsDotNetPirimitive())
+                else if(evaluatedValue == null || type.IsDotNetPirimitive())
                 {
                     var strValue = DecisionMaker.Instance.rightHandsideValueCorrelation(evaluatedValue);
                     sb.Add(new MyQueryString { Text = strValue, Type = QueryStringTypes.Value });
