@@ -22,9 +22,9 @@ namespace DalveTec.Core.TypeSafe.Nodes
             // The test is a condition of its own, so a bool member keeps its " = 1".
             sb.Skip(testStart).Where(p => p.Type == QueryStringTypes.RemoveMe).ToList().ForEach(p => p.Type = QueryStringTypes.Text);
             sb.Add(new MyQueryString { Text = " THEN " });
-            DecisionMaker.Instance.NodeTypeHandle(sb, ((dynamic)expression).IfTrue);
+            DecisionMaker.Instance.NodeTypeHandle(sb, ((ConditionalExpression)expression).IfTrue);
             sb.Add(new MyQueryString { Text = " ELSE " });
-            DecisionMaker.Instance.NodeTypeHandle(sb, ((dynamic)expression).IfFalse);
+            DecisionMaker.Instance.NodeTypeHandle(sb, ((ConditionalExpression)expression).IfFalse);
             sb.Add(new MyQueryString { Text = " END" });
         }
     }

@@ -76,10 +76,7 @@ namespace DalveTec.Core.TypeSafe.Nodes
             if (isValue)
             {
                 var evaluatedValue = Expression.Lambda(memberExpression).Compile().DynamicInvoke();
-                var type = evaluatedValue == null ? typeof(object) : evaluatedValue.GetType();
-                if ((type.ReflectedType != null && type.ReflectedType.Name == "Enumerable") ||
-                    type.Name == "List`1" || type.Name == "WhereSelectListIterator`2" ||
-                    (evaluatedValue is IEnumerable && !(evaluatedValue is string)))
+                if (evaluatedValue is IEnumerable && !(evaluatedValue is string))
                 {
                     var collection = (IEnumerable)evaluatedValue;
                     var strValue = "";
@@ -94,7 +91,7 @@ namespace DalveTec.Core.TypeSafe.Nodes
                         : strValue.Remove(strValue.Length - 1);
                     sb.Add(new MyQueryString { Text = String.Format(" ({0})", strValue), Type = QueryStringTypes.Value });
                 }
-                else if(evaluatedValue == null || type.IsDotNetPirimitive())
+                else if(evaluatedValue == null || evaluatedValue.GetType().IsDotNetPirimitive())
                 {
                     var strValue = DecisionMaker.Instance.rightHandsideValueCorrelation(evaluatedValue);
                     sb.Add(new MyQueryString { Text = strValue, Type = QueryStringTypes.Value });
