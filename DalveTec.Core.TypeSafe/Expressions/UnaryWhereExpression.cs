@@ -18,7 +18,7 @@ namespace DalveTec.Core.TypeSafe.Expressions
             if (unaryExpression.NodeType == ExpressionType.Not)
                 DecisionMaker.Instance.NodeTypeHandle(sb, expression);
 
-            dynamic operandExpression = unaryExpression.Operand;
+            var operandExpression = unaryExpression.Operand;
             DecisionMaker.Instance.NodeTypeHandle(sb, operandExpression);
         }
     }

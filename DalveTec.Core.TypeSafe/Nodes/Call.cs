@@ -16,24 +16,24 @@ namespace DalveTec.Core.TypeSafe.Nodes
 
         public void Handle(List<IQueryString> sb, Expression expression)
         {
-            var methodCalExpression = expression as MethodCallExpression;
-            if (methodCalExpression.Method.Name == "ToDateTime")
+            var methodCallExpression = expression as MethodCallExpression;
+            if (methodCallExpression.Method.Name == "ToDateTime")
             { 
                 sb.Add(new MyQueryString { Text = " (CONVERT(VARCHAR(10)," });
-                DecisionMaker.Instance.NodeTypeHandle(sb, methodCalExpression.Arguments[0]);  // x.Trans_Date
+                DecisionMaker.Instance.NodeTypeHandle(sb, methodCallExpression.Arguments[0]);  // x.Trans_Date
                 sb.Add(new MyQueryString { Text = " ,110))" });
             }
-            else if (methodCalExpression.Method.Name == "IsNullOrEmpty")
+            else if (methodCallExpression.Method.Name == "IsNullOrEmpty")
             {
                 sb.Add(new MyQueryString { Text = "(" });
-                DecisionMaker.Instance.NodeTypeHandle(sb, methodCalExpression.Arguments[0]);
+                DecisionMaker.Instance.NodeTypeHandle(sb, methodCallExpression.Arguments[0]);
                 sb.Add(new MyQueryString { Text = " IS NULL OR " });
-                DecisionMaker.Instance.NodeTypeHandle(sb, methodCalExpression.Arguments[0]);
+                DecisionMaker.Instance.NodeTypeHandle(sb, methodCallExpression.Arguments[0]);
                 sb.Add(new MyQueryString { Text = " = '')" });
             }
-            else if (methodCalExpression.Method.Name == "Contains")
+            else if (methodCallExpression.Method.Name == "Contains")
             {
-                methodCalExpression.Arguments
+                methodCallExpression.Arguments
                    .Where(p => p.NodeType == ExpressionType.MemberAccess
                      && ((MemberExpression)p).Member.MemberType == MemberTypes.Property)
                    .ToList().ForEach(p =>
@@ -50,7 +50,7 @@ namespace DalveTec.Core.TypeSafe.Nodes
 
                 sb.Add(new MyQueryString { Text = " IN" });
 
-                methodCalExpression.Arguments
+                methodCallExpression.Arguments
                                        .Where(p => p.NodeType != ExpressionType.MemberAccess
                                          || ((MemberExpression)p).Member.MemberType != MemberTypes.Property)
                                        .ToList().ForEach(p =>
@@ -58,12 +58,12 @@ namespace DalveTec.Core.TypeSafe.Nodes
                                            DecisionMaker.Instance.NodeTypeHandle(sb, p);
                                        });
 
-                DecisionMaker.Instance.NodeTypeHandle(sb, methodCalExpression.Object);
+                DecisionMaker.Instance.NodeTypeHandle(sb, methodCallExpression.Object);
 
             }
-            else if (methodCalExpression.Method.Name == "AsEnumerable" || methodCalExpression.Method.Name == "op_Implicit")
+            else if (methodCallExpression.Method.Name == "AsEnumerable" || methodCallExpression.Method.Name == "op_Implicit")
             {
-                foreach (var argument in methodCalExpression.Arguments)
+                foreach (var argument in methodCallExpression.Arguments)
                 {
                     DecisionMaker.Instance.NodeTypeHandle(sb, argument);
                 }

@@ -15,7 +15,7 @@ namespace DalveTec.Core.TypeSafe.Nodes
 
         public void Handle(List<IQueryString> sb, Expression expression)
         {
-            dynamic testExpression = ((dynamic)expression).Test;
+            var testExpression = ((ConditionalExpression)expression).Test;
             sb.Add(new MyQueryString { Text = "CASE WHEN " });
             var testStart = sb.Count;
             DecisionMaker.Instance.NodeTypeHandle(sb, testExpression);

@@ -167,8 +167,7 @@ namespace DalveTec.Core.Extensions
             {
                 // Boxing lets one null check serve every T: a value-type element is never null,
                 // while a null reference or an empty Nullable<T> boxes to null and throws.
-                object o = i as object;
-                o.NotNull();
+                i.NotNull();
             }
 
         }
@@ -242,7 +241,7 @@ namespace DalveTec.Core.Extensions
 
 
             // Any T not listed below keeps defaultValue, even when Expression already has type T.
-            object returnObj = (object)defaultValue;
+            object returnObj = defaultValue;
 
             try
             {
