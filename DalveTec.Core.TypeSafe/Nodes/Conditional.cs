@@ -15,16 +15,16 @@ namespace DalveTec.Core.TypeSafe.Nodes
 
         public void Handle(List<IQueryString> sb, Expression expression)
         {
-            var testExpression = ((ConditionalExpression)expression).Test;
+            var conditionalExpression = (ConditionalExpression)expression;
             sb.Add(new MyQueryString { Text = "CASE WHEN " });
             var testStart = sb.Count;
-            DecisionMaker.Instance.NodeTypeHandle(sb, testExpression);
+            DecisionMaker.Instance.NodeTypeHandle(sb, conditionalExpression.Test);
             // The test is a condition of its own, so a bool member keeps its " = 1".
             sb.Skip(testStart).Where(p => p.Type == QueryStringTypes.RemoveMe).ToList().ForEach(p => p.Type = QueryStringTypes.Text);
             sb.Add(new MyQueryString { Text = " THEN " });
-            DecisionMaker.Instance.NodeTypeHandle(sb, ((ConditionalExpression)expression).IfTrue);
+            DecisionMaker.Instance.NodeTypeHandle(sb, conditionalExpression.IfTrue);
             sb.Add(new MyQueryString { Text = " ELSE " });
-            DecisionMaker.Instance.NodeTypeHandle(sb, ((ConditionalExpression)expression).IfFalse);
+            DecisionMaker.Instance.NodeTypeHandle(sb, conditionalExpression.IfFalse);
             sb.Add(new MyQueryString { Text = " END" });
         }
     }
